@@ -1,0 +1,20 @@
+using Xamarin.Forms;
+using Xamarin.Forms.PlatformConfiguration;
+using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+using Xamarin.Forms.Xaml;
+using JalsaNo.CustomComponents;
+using JalsaNo.Enums;
+
+namespace JalsaNo.Views.CompanyProfile
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class CompanyProfilePage : ContentPage
+    {
+        public CompanyProfilePage()
+        {
+            // Named stacks such as ceomessageLabelStack stay null until this call builds the XAML
+            // tree.
+            InitializeComponent();
+        }
+    }
+}
