@@ -20,7 +20,6 @@ using System.Runtime.Serialization.Json;
 using JalsaNo.ViewModel.Complaint;
 using Acr.UserDialogs;
 using JalsaNo.Model.MyTickets;
-using JalsaNo.ViewModel.MyTicketsVM;
 using JalsaNo.Views.Refund;
 using JalsaNo.Views.UserProfile;
 using JalsaNo.Views.ForgotPassword;

@@ -3,14 +3,7 @@ using System.Collections.Generic;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using JalsaNo.Model.Booking;
-using JalsaNo.Service;
-using JalsaNo.Utility;
-using JalsaNo.Views.CountryCode;
-using JalsaNo.Views.PasswordReset;
 using JalsaNo.ViewModel.Booking;
-using JalsaNo.ViewModel.Login;
-using JalsaNo.ViewModel.Registration;
-using static JalsaNo.Service.DataService;
 
 namespace JalsaNo.Views.BusSeats
 {

@@ -2,8 +2,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
-using JalsaNo.CustomComponents;
-using JalsaNo.Enums;
 
 namespace JalsaNo.Views.CompanyProfile
 {
