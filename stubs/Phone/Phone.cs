@@ -219,30 +219,28 @@ namespace JalsaNo.Phone
             }
         }
 
-        private static IEnumerable<Page> Pages(Element element)
+        private static IEnumerable<Page> Pages(Page page)
         {
-            if (element == null)
+            if (page == null)
             {
                 yield break;
             }
-            if (element is Page page)
+            yield return page;
+            IEnumerable<Page> inner = Enumerable.Empty<Page>();
+            if (page is NavigationPage navigation)
             {
-                yield return page;
+                inner = navigation.Navigation.NavigationStack;
             }
-            IEnumerable<Element> children = element.LogicalChildren;
-            if (element is NavigationPage navigation)
+            if (page is Shell shell)
             {
-                children = children.Concat(navigation.Navigation.NavigationStack);
+                inner = shell.Items.SelectMany(item => item.Items).SelectMany(section =>
+                    section.Items.Select(content => ((IShellContentController)content).Page).Concat(section.Stack));
             }
-            if (element is ShellSection section)
+            foreach (Page child in inner.Where(p => p != null && p != page).Distinct())
             {
-                children = children.Concat(section.Stack.Where(p => p != null));
-            }
-            foreach (Element child in children.Distinct())
-            {
-                foreach (Page inner in Pages(child))
+                foreach (Page descendant in Pages(child))
                 {
-                    yield return inner;
+                    yield return descendant;
                 }
             }
         }
