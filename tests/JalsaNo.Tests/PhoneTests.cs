@@ -113,5 +113,25 @@ namespace JalsaNo.Tests
             phone.Tap("facebook.png");
             Assert.Equal("https://www.facebook.com/samplecoachlines/", phone.OpenedLinks.Single().ToString());
         }
+    
+        [Fact]
+        public void FindUsShowsTheMap()
+        {
+            Taps.RememberUser("7");
+            var phone = Taps.StartPhone();
+            phone.Menu("Find Us");
+            Assert.True(phone.Shows("web view https://maps.google.com/maps?q=sample%20office%20location"), phone.Screen.Text);
+        }
+
+        [Fact]
+        public void AboutUsAndTermsOpenFromTheFlyout()
+        {
+            Taps.RememberUser("7");
+            var phone = Taps.StartPhone();
+            phone.Menu("About Us");
+            Assert.True(phone.Shows("Ceo Message"));
+            phone.Menu("Terms and Conditions");
+            Assert.True(phone.Shows("Welcome to Terms and Conditions!"));
+        }
     }
 }

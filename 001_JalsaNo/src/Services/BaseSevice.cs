@@ -1,7 +1,10 @@
+using System;
+
 namespace JalsaNo.Services
 {
     /// <summary>
-    /// Supplies the endpoint URLs. Both roots can be set per instance.
+    /// Supplies the endpoint URLs. Both roots can be set per instance; JALSANO_API, when set,
+    /// replaces the booking service's root (for example http://127.0.0.1:5080/api/).
     /// </summary>
     public class BaseSevice
     {
@@ -10,7 +13,12 @@ namespace JalsaNo.Services
 
         public BaseSevice()
         {
-
+            string api = Environment.GetEnvironmentVariable("JALSANO_API");
+            if (!string.IsNullOrEmpty(api))
+            {
+                BaseURL = api;
+                SigninBaseURL = api + "login";
+            }
         }
 
 
