@@ -139,6 +139,10 @@ namespace JalsaNo.BookingServer
 
         static string Route(Trip trip) => Stops[trip.From] + " - " + Stops[trip.To];
 
+        static int RouteId(Trip trip) => trip.From * 10 + trip.To;
+
+        static string IdNo(Trip trip) => "T" + trip.Id.ToString("D5", CultureInfo.InvariantCulture);
+
         static string Fare(Trip trip) => (500 + 300 * Math.Abs(trip.From - trip.To)).ToString(CultureInfo.InvariantCulture);
 
         static int Hours(Trip trip) => 2 + 2 * Math.Abs(trip.From - trip.To);
@@ -325,9 +329,9 @@ namespace JalsaNo.BookingServer
         object TripData(Trip trip) => new
         {
             id = trip.Id,
-            id_no = "T" + trip.Id.ToString("D5", CultureInfo.InvariantCulture),
-            fleet_registration_id = (trip.From * 10 + trip.To).ToString(CultureInfo.InvariantCulture),
-            trip_route_id = (trip.From * 10 + trip.To).ToString(CultureInfo.InvariantCulture),
+            id_no = IdNo(trip),
+            fleet_registration_id = RouteId(trip).ToString(CultureInfo.InvariantCulture),
+            trip_route_id = RouteId(trip).ToString(CultureInfo.InvariantCulture),
             start_date = trip.Start.ToString(DateFormat, CultureInfo.InvariantCulture),
             end_date = trip.Start.AddHours(Hours(trip)).ToString(DateFormat, CultureInfo.InvariantCulture),
             sold_ticket = trip.Booked.Count.ToString(CultureInfo.InvariantCulture),
@@ -344,8 +348,8 @@ namespace JalsaNo.BookingServer
             stoppage = Stops[trip.From] + "," + Stops[trip.To],
             fleet_registration = new
             {
-                id = trip.From * 10 + trip.To,
-                reg_no = "BUS-" + (trip.From * 10 + trip.To),
+                id = RouteId(trip),
+                reg_no = "BUS-" + RouteId(trip),
                 fleet_type_id = "1",
                 layout = "2-2",
                 total_seat = SeatsPerBus.ToString(CultureInfo.InvariantCulture),
@@ -355,7 +359,7 @@ namespace JalsaNo.BookingServer
             },
             trip_route = new
             {
-                id = trip.From * 10 + trip.To,
+                id = RouteId(trip),
                 name = Route(trip),
                 start_point_name = Stops[trip.From],
                 end_point_name = Stops[trip.To],
@@ -451,12 +455,12 @@ namespace JalsaNo.BookingServer
             var data = bookings.Where(b => b.UserId == userId).Select(b => new
             {
                 id = b.Id,
-                trip_route_id = (b.Trip.From * 10 + b.Trip.To).ToString(CultureInfo.InvariantCulture),
-                fleet_registration_id = (b.Trip.From * 10 + b.Trip.To).ToString(CultureInfo.InvariantCulture),
+                trip_route_id = RouteId(b.Trip).ToString(CultureInfo.InvariantCulture),
+                fleet_registration_id = RouteId(b.Trip).ToString(CultureInfo.InvariantCulture),
                 trip_assign_id_no = b.Trip.Id.ToString(CultureInfo.InvariantCulture),
                 fleet_type_id = "1",
                 user_id = b.UserId,
-                id_no = "T" + b.Trip.Id.ToString("D5", CultureInfo.InvariantCulture),
+                id_no = IdNo(b.Trip),
                 pnr = b.Pnr,
                 boarding = Stops[b.Trip.From],
                 price = b.Price.ToString(CultureInfo.InvariantCulture),
@@ -472,7 +476,7 @@ namespace JalsaNo.BookingServer
                 booking_date = b.Trip.Start.ToString(DateFormat, CultureInfo.InvariantCulture),
                 created_at = b.Created,
                 updated_at = b.Created,
-                trip_route = new { id = b.Trip.From * 10 + b.Trip.To, name = Route(b.Trip), start_point_name = Stops[b.Trip.From], end_point_name = Stops[b.Trip.To] }
+                trip_route = new { id = RouteId(b.Trip), name = Route(b.Trip), start_point_name = Stops[b.Trip.From], end_point_name = Stops[b.Trip.To] }
             });
             lock (gate)
             {
