@@ -1,9 +1,15 @@
+using System;
+using System.Globalization;
 using System.Linq;
 using System.Net;
 using JalsaNo.Database;
 using JalsaNo.Model;
+using JalsaNo.Model.Booking;
 using JalsaNo.Services;
+using JalsaNo.ViewModel.Booking;
+using JalsaNo.Views.Booking;
 using JalsaNo.Views.Login;
+using Xamarin.Forms;
 using Xunit;
 
 namespace JalsaNo.Tests
@@ -133,6 +139,33 @@ namespace JalsaNo.Tests
             phone.Tap("SEARCH");
             Assert.Equal(3, phone.Screen.Controls.Count(c => c.Text.StartsWith("row")));
             Assert.True(phone.Shows("    08:00 AM\n    800\n    40\n    4 hours\n"), phone.Screen.Text);
+            var rows = ((ListView)phone.CurrentPage.FindByName("BookingBusListView")).ItemsSource.Cast<BookingBusListModel>();
+            Assert.All(rows, row => Assert.Equal("Islamabad", row.end_point_name));
+
+            // Trips the server no longer has: their seats come back as status false with no data.
+            var gone = new AccountService().GetBusesAsync(DateTime.Today, "Lahore", "Islamabad").Result;
+            gone.data.trips.ForEach(trip => trip.id += 100000);
+            phone.Loop.Run(() => phone.CurrentPage.Navigation.PushAsync(new BookingBusListPage(DateTime.Today, new Locations { name = "Islamabad" }, new Locations { name = "Lahore" }, gone)));
+            phone.Show();
+            phone.Tap("row 1");
+            Assert.Equal("alert..!: Something went wrong please try agian", phone.LastAlert());
+            phone.Input("OK");
+
+            // A phone on the Thai Buddhist calendar still asks for today's Gregorian date.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("th-TH");
+            try
+            {
+                phone.Input("back");
+                phone.Input("back");
+                phone.Tap("SEARCH");
+                rows = ((ListView)phone.CurrentPage.FindByName("BookingBusListView")).ItemsSource.Cast<BookingBusListModel>();
+                Assert.StartsWith(DateTime.Today.ToString("yyyy-MM-dd ", CultureInfo.InvariantCulture), rows.First().Datestring);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]
@@ -182,6 +215,20 @@ namespace JalsaNo.Tests
             phone.Tap("My Tickets");
             Assert.Equal("My Tickets", phone.CurrentPage.Title);
             Assert.True(phone.Shows("barcode QR_CODE \"" + pnr + "\" 300x300"), phone.Screen.Text);
+
+            // On the Thai Buddhist calendar the server's Gregorian dates are still today's.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("th-TH");
+            try
+            {
+                phone.Input("back");
+                phone.Tap("My Tickets");
+                Assert.True(phone.Shows(pnr), phone.Screen.Text);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]

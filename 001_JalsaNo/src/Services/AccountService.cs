@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -393,9 +394,9 @@ namespace JalsaNo.Services
             {
                 BookingModelForResponse bookingModel = new BookingModelForResponse();
 
-                // ToString with a format but no culture uses the current culture's calendar and
-                // digits.
-                bookingModel.date = date.ToString("yyyy-MM-dd HH:mm:ss");
+                // The invariant culture keeps the Gregorian calendar and Western digits whatever
+                // the phone's culture.
+                bookingModel.date = date.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
                 bookingModel.start_point = departure;
                 bookingModel.end_point = arrival;
 

@@ -59,6 +59,8 @@ namespace JalsaNo.Model.Booking
         public string approximate_time { get; set; }
         public string name { get; set; }
         public string start_point_name { get; set; }
+        public string end_point_name { get; set; }
+        public string distance { get; set; }
         public string stoppage { get; set; }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Net.Http;
 using Acr.UserDialogs;
@@ -63,9 +64,9 @@ namespace JalsaNo.Views.Booking
             foreach (var item in bookingModel.data.trips)
             {
                 // 12-hour clock with AM/PM, e.g. a 14:05 departure shows as "02:05 PM".
-                // Convert.ToDateTime parses with the current culture and throws on text it cannot
-                // read.
-                var startdate = Convert.ToDateTime(item.start_date).ToString("hh:mm tt");
+                // Convert.ToDateTime parses with the invariant culture, as the server writes dates,
+                // and throws on text it cannot read.
+                var startdate = Convert.ToDateTime(item.start_date, CultureInfo.InvariantCulture).ToString("hh:mm tt");
                 // Keeps only the uppercase letters of the type, e.g. "Air Conditioned" becomes
                 // "AC". It reads data.type, so every trip gets the same value.
                 string smallLettersTrims = new string((bookingModel.data.type.Where(c => Char.IsLetter(c) && Char.IsUpper(c)).ToArray()));
@@ -73,11 +74,11 @@ namespace JalsaNo.Views.Booking
                 BusModel.BusFare = item.fare;
                 BusModel.bustype = smallLettersTrims;
                 BusModel.start_date = startdate;
-                BusModel.end_date = Convert.ToDateTime(item.end_date).ToString("hh:mm tt");
+                BusModel.end_date = Convert.ToDateTime(item.end_date, CultureInfo.InvariantCulture).ToString("hh:mm tt");
                 BusModel.approximate_time = item.approximate_time;
-                BusModel.comment = item.approximate_time;
-                BusModel.distance = item.approximate_time;
-                BusModel.end_point_name = item.approximate_time;
+                BusModel.comment = item.comment;
+                BusModel.distance = item.distance;
+                BusModel.end_point_name = item.end_point_name;
                 BusModel.fleet_registration_id = item.fleet_registration_id;
                 BusModel.id = item.id;
                 BusModel.id_no = item.id_no;
@@ -119,8 +120,8 @@ namespace JalsaNo.Views.Booking
                 UserDialogs.Instance.ShowLoading("Loading", MaskType.Black);
                 var itemtapped = e.Item as BookingBusListModel;
                 var seatesModel = new JalsaNo.Model.Seates.SeatesModel();
-                // Any exception from here on reaches the caller after finally has hidden the
-                // loader.
+                // Any exception from here on, such as a reply with no seat data, ends in the same
+                // alert.
                 seatesModel = await accountService.GetSeates(itemtapped.id);
                 if (itemtapped != null)
                 {
@@ -137,7 +138,7 @@ namespace JalsaNo.Views.Booking
             }
             catch (Exception)
             {
-                throw;
+                await DisplayAlert("alert..!", "Something went wrong please try agian", "OK");
             }
             finally
             {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Acr.UserDialogs;
 using JalsaNo.Database;
@@ -137,10 +138,10 @@ namespace JalsaNo.Views.Home
                     {
                         BookingBus bookingBusItem = new BookingBus();
 
-                        bookingBusItem.Date = Convert.ToDateTime(item.booking_date).ToString("dddd, dd MMMM yyyy");
-                        bookingBusItem.OnlyDate = Convert.ToDateTime(item.booking_date);
-                        bookingBusItem.OnlyTime = Convert.ToDateTime(item.booking_date);                       
-                        bookingBusItem.DepTime = Convert.ToDateTime(item.booking_date).ToString("hh:mm tt");
+                        bookingBusItem.Date = Convert.ToDateTime(item.booking_date, CultureInfo.InvariantCulture).ToString("dddd, dd MMMM yyyy");
+                        bookingBusItem.OnlyDate = Convert.ToDateTime(item.booking_date, CultureInfo.InvariantCulture);
+                        bookingBusItem.OnlyTime = Convert.ToDateTime(item.booking_date, CultureInfo.InvariantCulture);                       
+                        bookingBusItem.DepTime = Convert.ToDateTime(item.booking_date, CultureInfo.InvariantCulture).ToString("hh:mm tt");
                         bookingBusItem.Fare = item.price;
                         bookingBusItem.TotalFare = item.total_fare;
                         bookingBusItem.Seates = item.seat_number;

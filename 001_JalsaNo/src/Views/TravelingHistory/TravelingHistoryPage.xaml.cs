@@ -1,6 +1,7 @@
 using Acr.UserDialogs;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using JalsaNo.Database;
 using JalsaNo.Model.MyTickets;
 using JalsaNo.Services;
@@ -84,11 +85,12 @@ namespace JalsaNo.Views.TravelingHistory
                         var historyTrip = new BookingBus();
 
                         // booking_date supplies both the date header and the departure time, e.g.
-                        // "dddd, dd MMMM yyyy" and "hh:mm tt".
-                        historyTrip.Date = Convert.ToDateTime(item.booking_date).ToString("dddd, dd MMMM yyyy");
-                        historyTrip.OnlyDate = Convert.ToDateTime(item.booking_date);
-                        historyTrip.OnlyTime = Convert.ToDateTime(item.booking_date);
-                        historyTrip.DepTime = Convert.ToDateTime(item.booking_date).ToString("hh:mm tt");
+                        // "dddd, dd MMMM yyyy" and "hh:mm tt". The server writes it in the
+                        // invariant culture.
+                        historyTrip.Date = Convert.ToDateTime(item.booking_date, CultureInfo.InvariantCulture).ToString("dddd, dd MMMM yyyy");
+                        historyTrip.OnlyDate = Convert.ToDateTime(item.booking_date, CultureInfo.InvariantCulture);
+                        historyTrip.OnlyTime = Convert.ToDateTime(item.booking_date, CultureInfo.InvariantCulture);
+                        historyTrip.DepTime = Convert.ToDateTime(item.booking_date, CultureInfo.InvariantCulture).ToString("hh:mm tt");
                         historyTrip.Fare = item.price;
                         historyTrip.TotalFare = item.total_fare;
                         historyTrip.Seates = item.seat_number;
