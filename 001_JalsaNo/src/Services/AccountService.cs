@@ -166,21 +166,22 @@ namespace JalsaNo.Services
                     { "user_id", userId },
                 };
 
-                // This client is not disposed, unlike the using blocks in the other methods.
-                var client = new HttpClient();
-                var content = new FormUrlEncodedContent(param);
-                // Clearing the headers drops the content type FormUrlEncodedContent set, so it is
-                // added back by hand on the next line.
-                content.Headers.Clear();
-                content.Headers.Add("Content-Type", "application/x-www-form-urlencoded");
-                var httpResponse = await client.PostAsync(GetBaseURL("my_trips"), content);
-                var stream = await httpResponse.Content.ReadAsStreamAsync();
+                using (var client = new HttpClient())
+                {
+                    var content = new FormUrlEncodedContent(param);
+                    // Clearing the headers drops the content type FormUrlEncodedContent set, so it
+                    // is added back by hand on the next line.
+                    content.Headers.Clear();
+                    content.Headers.Add("Content-Type", "application/x-www-form-urlencoded");
+                    var httpResponse = await client.PostAsync(GetBaseURL("my_trips"), content);
+                    var stream = await httpResponse.Content.ReadAsStreamAsync();
 
                 
-                using (StreamReader readStream = new StreamReader(stream))
-                {
-                    string responseString = readStream.ReadToEnd();
-                    response = JsonConvert.DeserializeObject<MyTicketsModel>(responseString);
+                    using (StreamReader readStream = new StreamReader(stream))
+                    {
+                        string responseString = readStream.ReadToEnd();
+                        response = JsonConvert.DeserializeObject<MyTicketsModel>(responseString);
+                    }
                 }
                     
 
@@ -282,9 +283,8 @@ namespace JalsaNo.Services
                                 bookingApiResponse.status = bookingApiResponseWithList.status;
                                 bookingApiResponse.msg = bookingApiResponseWithList.msg;
                                 // Only the first message from the failure list is kept. An empty
-                                // or missing list throws here, and the catch turns that into a
-                                // null result.
-                                bookingApiResponse.data = bookingApiResponseWithList.data.First<string>();
+                                // or missing list leaves data null, with status and msg kept.
+                                bookingApiResponse.data = bookingApiResponseWithList.data?.FirstOrDefault<string>();
 
                             }
                         }
@@ -533,9 +533,11 @@ namespace JalsaNo.Services
         {
             try
             {
-                var webClient = new WebClient();
-                webClient.Headers[HttpRequestHeader.ContentType] = "application/json";
-                return webClient.UploadString(address, method, data);
+                using (var webClient = new WebClient())
+                {
+                    webClient.Headers[HttpRequestHeader.ContentType] = "application/json";
+                    return webClient.UploadString(address, method, data);
+                }
             }
             catch (WebException ex)
             {

@@ -17,7 +17,7 @@ namespace JalsaNo.Views.BusSeats
         {
             InitializeComponent();
             bookingBusListModel = itemtapped;
-            bookingModel = new JalsaNo.Model.Booking.BookingModel();
+            bookingModel = bookingModelData;
             // The seat cells are laid out in seats_grid, which the page markup defines with five
             // equal columns.
             seatsGridAdapter = new SeatsGridAdapter(seatesModel, seats_grid,false);

@@ -137,6 +137,12 @@ namespace JalsaNo.Views.Home
                     foreach (var item in myTicketsModel.data)
                     {
                         BookingBus bookingBusItem = new BookingBus();
+                        // A ticket whose date or route can't be read is skipped, so the others still
+                        // show.
+                        if (!DateTime.TryParse(item.booking_date, CultureInfo.InvariantCulture, DateTimeStyles.None, out _) || item.trip_route == null)
+                        {
+                            continue;
+                        }
 
                         bookingBusItem.Date = Convert.ToDateTime(item.booking_date, CultureInfo.InvariantCulture).ToString("dddd, dd MMMM yyyy");
                         bookingBusItem.OnlyDate = Convert.ToDateTime(item.booking_date, CultureInfo.InvariantCulture);

@@ -74,7 +74,7 @@ namespace JalsaNo.Views.Refund
             }
             catch (Exception)
             {
-
+                await DisplayAlert("Error", "Some thing went worng please try again", "OK");
             }
             finally
             {

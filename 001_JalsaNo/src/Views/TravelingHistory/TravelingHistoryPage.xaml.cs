@@ -70,8 +70,8 @@ namespace JalsaNo.Views.TravelingHistory
         }
 
         /// <summary>
-        /// Any exception while mapping, such as an unparseable booking_date or a null trip_route,
-        /// discards every row and returns an empty list.
+        /// A row with an unparseable booking_date or a null trip_route is skipped; any other
+        /// exception while mapping discards every row and returns an empty list.
         /// </summary>
         private List<BookingBus> GetHistoryTrips(MyTicketsModel myTicketsModel)
         {
@@ -83,6 +83,10 @@ namespace JalsaNo.Views.TravelingHistory
                     foreach (Datum item in myTicketsModel.data)
                     {
                         var historyTrip = new BookingBus();
+                        if (!DateTime.TryParse(item.booking_date, CultureInfo.InvariantCulture, DateTimeStyles.None, out _) || item.trip_route == null)
+                        {
+                            continue;
+                        }
 
                         // booking_date supplies both the date header and the departure time, e.g.
                         // "dddd, dd MMMM yyyy" and "hh:mm tt". The server writes it in the
