@@ -139,15 +139,15 @@ namespace JalsaNo.Views.Home
                         BookingBus bookingBusItem = new BookingBus();
                         // A ticket whose date or route can't be read is skipped, so the others still
                         // show.
-                        if (!DateTime.TryParse(item.booking_date, CultureInfo.InvariantCulture, DateTimeStyles.None, out _) || item.trip_route == null)
+                        if (!DateTime.TryParse(item.booking_date, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime bookingDate) || item.trip_route == null)
                         {
                             continue;
                         }
 
-                        bookingBusItem.Date = Convert.ToDateTime(item.booking_date, CultureInfo.InvariantCulture).ToString("dddd, dd MMMM yyyy");
-                        bookingBusItem.OnlyDate = Convert.ToDateTime(item.booking_date, CultureInfo.InvariantCulture);
-                        bookingBusItem.OnlyTime = Convert.ToDateTime(item.booking_date, CultureInfo.InvariantCulture);                       
-                        bookingBusItem.DepTime = Convert.ToDateTime(item.booking_date, CultureInfo.InvariantCulture).ToString("hh:mm tt");
+                        bookingBusItem.Date = bookingDate.ToString("dddd, dd MMMM yyyy");
+                        bookingBusItem.OnlyDate = bookingDate;
+                        bookingBusItem.OnlyTime = bookingDate;                       
+                        bookingBusItem.DepTime = bookingDate.ToString("hh:mm tt");
                         bookingBusItem.Fare = item.price;
                         bookingBusItem.TotalFare = item.total_fare;
                         bookingBusItem.Seates = item.seat_number;

@@ -83,7 +83,7 @@ namespace JalsaNo.Views.TravelingHistory
                     foreach (Datum item in myTicketsModel.data)
                     {
                         var historyTrip = new BookingBus();
-                        if (!DateTime.TryParse(item.booking_date, CultureInfo.InvariantCulture, DateTimeStyles.None, out _) || item.trip_route == null)
+                        if (!DateTime.TryParse(item.booking_date, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime bookingDate) || item.trip_route == null)
                         {
                             continue;
                         }
@@ -91,10 +91,10 @@ namespace JalsaNo.Views.TravelingHistory
                         // booking_date supplies both the date header and the departure time, e.g.
                         // "dddd, dd MMMM yyyy" and "hh:mm tt". The server writes it in the
                         // invariant culture.
-                        historyTrip.Date = Convert.ToDateTime(item.booking_date, CultureInfo.InvariantCulture).ToString("dddd, dd MMMM yyyy");
-                        historyTrip.OnlyDate = Convert.ToDateTime(item.booking_date, CultureInfo.InvariantCulture);
-                        historyTrip.OnlyTime = Convert.ToDateTime(item.booking_date, CultureInfo.InvariantCulture);
-                        historyTrip.DepTime = Convert.ToDateTime(item.booking_date, CultureInfo.InvariantCulture).ToString("hh:mm tt");
+                        historyTrip.Date = bookingDate.ToString("dddd, dd MMMM yyyy");
+                        historyTrip.OnlyDate = bookingDate;
+                        historyTrip.OnlyTime = bookingDate;
+                        historyTrip.DepTime = bookingDate.ToString("hh:mm tt");
                         historyTrip.Fare = item.price;
                         historyTrip.TotalFare = item.total_fare;
                         historyTrip.Seates = item.seat_number;
