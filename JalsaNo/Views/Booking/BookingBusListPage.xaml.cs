@@ -130,9 +130,9 @@ namespace JalsaNo.Views.Booking
                         await DisplayAlert("alert..!", "Something went wrong please try agian", "OK");
                         return;
                     }
-                    var DBoached = seatesModel.data.booked_seats;
-                    var aseates = seatesModel.data.trip_assign.fleet_registration.seat_numbers;
-                    var seatesList = GetSeatesModel(DBoached, aseates);
+                    var bookedSeates = seatesModel.data.booked_seats;
+                    var allSeates = seatesModel.data.trip_assign.fleet_registration.seat_numbers;
+                    var seatesList = GetSeatesModel(bookedSeates, allSeates);
                     await Navigation.PushAsync(new Views.BusSeats.BusSeatsPage(seatesList, itemtapped, BookingModelData));
                 }
             }

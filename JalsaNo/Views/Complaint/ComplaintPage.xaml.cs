@@ -38,13 +38,13 @@ namespace JalsaNo.Views.Complaint
                 // The black mask blocks input while sending, which also prevents a second tap
                 // posting the complaint twice.
                 Acr.UserDialogs.UserDialogs.Instance.ShowLoading("Sending Complaint", Acr.UserDialogs.MaskType.Black);
-                ComplaintModelApi m = new ComplaintModelApi();
-                m.email = emailEntry.Text;
-                m.enquiry = compaliantText.Text;
-                m.name = userData.fname;
-                m.phone = userData.phone;
+                ComplaintModelApi complaintModelApi = new ComplaintModelApi();
+                complaintModelApi.email = emailEntry.Text;
+                complaintModelApi.enquiry = compaliantText.Text;
+                complaintModelApi.name = userData.fname;
+                complaintModelApi.phone = userData.phone;
                 ApiResponseModel responseModel = new ApiResponseModel();
-                responseModel = await accountService.SendCompalint(m);
+                responseModel = await accountService.SendCompalint(complaintModelApi);
                 if (responseModel != null)
                 {
                     if (responseModel.status)

@@ -57,7 +57,7 @@ namespace JalsaNo.Views.Login
                         {
                             // Assumes Data is non-null whenever Status is true; otherwise this
                             // throws and is rethrown after the loading dialog is hidden.
-                            UserData model1 = new UserData()
+                            UserData userData = new UserData()
                             {
                                 Msg = response.Msg,
                                 Status = response.Status,
@@ -71,7 +71,7 @@ namespace JalsaNo.Views.Login
                             // Clearing before adding keeps exactly one stored user, so a different
                             // account signing in replaces the previous one.
                             dbhelper.DeleteAllUserData();
-                            dbhelper.AddUser(model1);
+                            dbhelper.AddUser(userData);
                             UserSettings settings = new UserSettings
                             {
                                 RememberMe = IsRememberMe.IsChecked,

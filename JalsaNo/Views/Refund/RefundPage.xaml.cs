@@ -19,10 +19,10 @@ namespace JalsaNo.Views.Refund
         {
 
             InitializeComponent();
-            DBHelper data = new DBHelper();
+            DBHelper dBHelper = new DBHelper();
             // The signed-in user is read once here, so every refund from this page uses the id
             // loaded when the page was built.
-            userData = data.GetUserData();
+            userData = dBHelper.GetUserData();
 
             accountService = new AccountService();
         }

@@ -77,7 +77,7 @@ namespace JalsaNo.Views.TravelingHistory
         {
             try
             {
-                var for_current_busnnin_upd_avail_list1 = new List<BookingBus>();
+                var historyTrips = new List<BookingBus>();
                 if (myTicketsModel.data.Count != 0)
                 {
                     foreach (Datum item in myTicketsModel.data)
@@ -104,13 +104,13 @@ namespace JalsaNo.Views.TravelingHistory
                         historyTrip.SeatesStatus = GetSeatesStatus(item.seat_status);
                         historyTrip.PaymentStatus = GetPaymentStatus(item.payment_status);
 
-                        for_current_busnnin_upd_avail_list1.Add(historyTrip);
+                        historyTrips.Add(historyTrip);
                     }
-                    return for_current_busnnin_upd_avail_list1;
+                    return historyTrips;
                 }
                 else
                 {
-                    return for_current_busnnin_upd_avail_list1;
+                    return historyTrips;
                 }
 
             }
