@@ -212,7 +212,6 @@ namespace JalsaNo.Services
                     var content = new StringContent(JsonConvert.SerializeObject(complaintModelApi), Encoding.UTF8, "application/json");
 
                     HttpResponseMessage httpResponse = await client.PostAsync(url, content);
-                    SeatesModel seatesResponse = new SeatesModel();
 
                     httpResponse.EnsureSuccessStatusCode();
                     var stream = await httpResponse.Content.ReadAsStreamAsync();
@@ -253,8 +252,6 @@ namespace JalsaNo.Services
                     var content = new StringContent(JsonConvert.SerializeObject(bookSeatModel), Encoding.UTF8, "application/json");
 
                     HttpResponseMessage httpResponse = await client.PostAsync(url, content);
-                    SeatesModel seatesResponse = new SeatesModel();
-
 
                     httpResponse.EnsureSuccessStatusCode();
 
@@ -346,9 +343,7 @@ namespace JalsaNo.Services
         /// </summary>
         public async Task<bool> UpdatePassword(UpdatePassword updatePassword)
         {
-            bool isUpdated = false;
-
-            return isUpdated;
+            return false;
         }
 
         public async Task<ResponseLoginModel> UpdateUser(UpdateUser updateUser)
@@ -542,7 +537,7 @@ namespace JalsaNo.Services
             catch (WebException ex)
             {
                 // Adding a char to a string appends the character itself.
-                var message = ex.Message.ToString() + ' ';
+                var message = ex.Message + ' ';
                 if (ex.Response != null)
                 {
                     using (var response = ex.Response)

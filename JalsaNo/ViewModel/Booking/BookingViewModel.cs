@@ -114,11 +114,10 @@ namespace JalsaNo.ViewModel.Booking
                 // The overlay stays up through both the fetch and the navigation push, and finally
                 // always hides it.
                 UserDialogs.Instance.ShowLoading("Loading Your Buses", MaskType.Black);
-                var SearchResult = new BookingModel();
-                SearchResult = await accountService.GetBusesAsync(selectedDate, Departurelocation.name, Arivallocation.name);
+                var SearchResult = await accountService.GetBusesAsync(selectedDate, Departurelocation.name, Arivallocation.name);
 			    await Application.Current.MainPage.Navigation.PushAsync(new BookingBusListPage(SelectedDate, Arivallocation, Departurelocation, SearchResult));
 			}
-            catch(Exception e)
+            catch(Exception)
             {
                 // Any failure in the fetch or navigation ends here as a generic alert, and the
                 // user stays on this screen.

@@ -33,20 +33,16 @@ namespace JalsaNo.Views.Booking
             // trip row.
             userData = dbHelper.GetUserData();
             accountService = new AccountService();
-            Arrivallocation = new JalsaNo.Model.Booking.Locations();
             Arrivallocation = arrivallocation;
-            DeppartureLocations = new JalsaNo.Model.Booking.Locations();
             DeppartureLocations = deppartureLocations;
             DateDep = selectedDate;
             // Day and month names follow the current culture, e.g. "Monday, 05 June 2023" in
             // English.
             DateDepString = selectedDate.ToString("dddd, dd MMMM yyyy");
-            BookingModelData = new JalsaNo.Model.Booking.BookingModel();
             BookingModelData = bookingModel;
             arrivalLabel.Text = arrivallocation.name;
             depatureLabel.Text = deppartureLocations.name;
             dateLabel.Text = selectedDate.ToString("dddd, dd MMMM yyyy");
-            bookingBusList = new List<BookingBusListModel>();
             // ConvertToBusList reads DeppartureLocations, Arrivallocation, DateDep and userData,
             // so those must be assigned before this call.
             bookingBusList = ConvertToBusList(bookingModel);
@@ -119,10 +115,9 @@ namespace JalsaNo.Views.Booking
                 }
                 UserDialogs.Instance.ShowLoading("Loading", MaskType.Black);
                 var itemtapped = e.Item as BookingBusListModel;
-                var seatesModel = new JalsaNo.Model.Seates.SeatesModel();
                 // Any exception from here on, such as a reply with no seat data, ends in the same
                 // alert.
-                seatesModel = await accountService.GetSeates(itemtapped.id);
+                var seatesModel = await accountService.GetSeates(itemtapped.id);
                 if (itemtapped != null)
                 {
                     if (seatesModel == null)

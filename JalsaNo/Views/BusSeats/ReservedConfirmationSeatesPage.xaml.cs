@@ -108,8 +108,7 @@ namespace JalsaNo.Views.BusSeats
                     // Sends the counts as "male|female", for example "2|1". Nothing checks that
                     // they add up to total_seat.
                     bookSeatModelobj.gender = maleSeates + "|" + femaleSeates;
-                    BookingApiResponseModel bookSeatModelResponse = new BookingApiResponseModel();
-                    bookSeatModelResponse = await accountService.Booking(bookSeatModelobj);
+                    BookingApiResponseModel bookSeatModelResponse = await accountService.Booking(bookSeatModelobj);
                     // A null response leaves the user on this page with no message.
                     if (bookSeatModelResponse != null)
                     {

@@ -43,8 +43,7 @@ namespace JalsaNo.Views.Complaint
                 complaintModelApi.enquiry = compaliantText.Text;
                 complaintModelApi.name = userData.fname;
                 complaintModelApi.phone = userData.phone;
-                ApiResponseModel responseModel = new ApiResponseModel();
-                responseModel = await accountService.SendCompalint(complaintModelApi);
+                ApiResponseModel responseModel = await accountService.SendCompalint(complaintModelApi);
                 if (responseModel != null)
                 {
                     if (responseModel.status)

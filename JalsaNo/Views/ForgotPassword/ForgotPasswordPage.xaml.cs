@@ -32,12 +32,11 @@ namespace JalsaNo.Views.ForgotPassword
                 // The loading overlay is shown inside try so the finally always hides it, even
                 // when ForgotPassword throws and the exception is rethrown.
                 UserDialogs.Instance.ShowLoading("Please wait sending message", MaskType.Black);
-                ApiResponseModel resp = new ApiResponseModel();
                 forgotPasswordModel model = new forgotPasswordModel()
                 {
                     phone = phoneEntry.Text
                 };
-                resp = await accountService.ForgotPassword(model);
+                ApiResponseModel resp = await accountService.ForgotPassword(model);
                 // A null response shows no alert at all; the overlay is still hidden by finally.
                 if (resp != null)
                 {

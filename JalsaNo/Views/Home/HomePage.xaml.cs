@@ -90,13 +90,11 @@ namespace JalsaNo.Views.Home
             try
             {
                 UserDialogs.Instance.ShowLoading(".....",MaskType.Black);
-                MyTicketsModel myTicketsModel = new MyTicketsModel();
-                myTicketsModel = await accountService.GetMyTickets(userData.userid);
+                MyTicketsModel myTicketsModel = await accountService.GetMyTickets(userData.userid);
                if(myTicketsModel!=null && myTicketsModel.status==true)
                 {
                   
-                    List<BookingBus> myhistories = new List<BookingBus>();
-                    myhistories = GetHistoryTrips(myTicketsModel);
+                    List<BookingBus> myhistories = GetHistoryTrips(myTicketsModel);
                     //get only advance tickets
                     myhistories = myhistories.Where(x => x.OnlyDate >= DateTime.Now.Date).ToList();
                     await Navigation.PushAsync(new MyTicketsPage(myhistories));

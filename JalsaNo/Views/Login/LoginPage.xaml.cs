@@ -46,11 +46,10 @@ namespace JalsaNo.Views.Login
                     LoginModel model = new LoginModel();
                     model.phone = phoneEntry.Text;
                     model.password = firstpassword.Text;
-                    ResponseLoginModel response = new ResponseLoginModel();
                     // A null response means the call produced no result, handled below with a
                     // generic message; a response with Status false carries the server's own
                     // message instead.
-                    response = await LoginViewModel.LoginAsync(model);
+                    ResponseLoginModel response = await LoginViewModel.LoginAsync(model);
                     if (response != null)
                     {
                         if (response.Status)

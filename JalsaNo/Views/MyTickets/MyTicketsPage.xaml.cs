@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using JalsaNo.Views.Booking;
 using Xamarin.Forms;
-using ZXing.Common;
 using Xamarin.Forms.Xaml;
 
 
@@ -17,12 +16,6 @@ namespace JalsaNo.Views.MyTickets
             // Each row binds to a BookingBus; a plain List raises no change events, so later
             // additions or removals never appear.
             TravelingBusListView.ItemsSource = myTicketsModel;
-            var options = new EncodingOptions
-            {
-                Width = 300,
-                Height = 300,
-                PureBarcode = true,
-            };
         }
 
     }

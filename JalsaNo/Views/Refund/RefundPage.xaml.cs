@@ -42,9 +42,7 @@ namespace JalsaNo.Views.Refund
                     CancelTicketModel cancelTicketModel = new CancelTicketModel();
                     cancelTicketModel.user_id = userData.userid;
                     cancelTicketModel.pnr = pnrinput.Text;
-                    ApiResponseModel response = new ApiResponseModel();
-
-                    response = await accountService.CancelTicket(cancelTicketModel);
+                    ApiResponseModel response = await accountService.CancelTicket(cancelTicketModel);
                     // A null response is treated as a general failure, separate from a refusal
                     // that carries its own message.
                     if (response != null)

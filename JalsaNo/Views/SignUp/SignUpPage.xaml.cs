@@ -79,9 +79,7 @@ namespace JalsaNo.Views.SignUp
                     };
 
 
-                    ResponseSignUpModel ResponseSignUpModel = new ResponseSignUpModel();
-
-                    ResponseSignUpModel = await this.signUpViewModel.Post(signUpModel, null);
+                    ResponseSignUpModel ResponseSignUpModel = await this.signUpViewModel.Post(signUpModel, null);
                     // A null response and a failed status with no message both end in the same
                     // generic alert.
                     if (ResponseSignUpModel != null)

@@ -40,16 +40,12 @@ namespace JalsaNo.Views.TravelingHistory
             try
             {
                 UserDialogs.Instance.ShowLoading(".....", MaskType.Clear);
-                var myTicketsModel = new MyTicketsModel();
-
-                myTicketsModel = await accountService.GetMyTickets(userData.userid);
+                var myTicketsModel = await accountService.GetMyTickets(userData.userid);
 
                 // A null model or a false status leaves the list as it was, with no message shown.
                 if (myTicketsModel != null && myTicketsModel.status)
                 {
-                    List<BookingBus> HistoryList = new List<BookingBus>();
-
-                    HistoryList = GetHistoryTrips(myTicketsModel);
+                    List<BookingBus> HistoryList = GetHistoryTrips(myTicketsModel);
 
                     // Clearing first makes the ListView rebind even when the new list replaces an
                     // earlier one.

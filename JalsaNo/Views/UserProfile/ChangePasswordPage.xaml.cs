@@ -34,13 +34,12 @@ namespace JalsaNo.Views.UserProfile
                 if (Connectivity.NetworkAccess == NetworkAccess.Internet)
                 {
                     UserDialogs.Instance.ShowLoading("Updating", MaskType.Black);
-                    ApiResponseModel apiResponseModel = new ApiResponseModel();
                     ChangePasswordModel changePasswordModel = new ChangePasswordModel();
                     changePasswordModel.password = confirmPasswordinput.Text;
                     // The user id comes from the locally stored user data read when the page was
                     // built.
                     changePasswordModel.user_id = userData.userid;
-                    apiResponseModel = await accountService.ChangePassword(changePasswordModel);
+                    ApiResponseModel apiResponseModel = await accountService.ChangePassword(changePasswordModel);
                     if (apiResponseModel != null)
                     {
                         if (apiResponseModel.status)

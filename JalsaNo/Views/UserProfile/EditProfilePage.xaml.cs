@@ -38,7 +38,6 @@ namespace JalsaNo.Views.UserProfile
         {
             try
             {
-                ResponseLoginModel responseLoginModel = new ResponseLoginModel();
                 UpdateUser updateUser = new UpdateUser();
                 // The id comes from the record loaded in the constructor, so an update always
                 // targets the locally stored user.
@@ -47,10 +46,9 @@ namespace JalsaNo.Views.UserProfile
                 updateUser.fname = fnameEntry.Text;
                 updateUser.lname = lnameEntry.Text;
                 updateUser.phone = phoneEntry.Text;
-                var response = await accountService.UpdateUser(updateUser);
-                return response;
+                return await accountService.UpdateUser(updateUser);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return null;
             }
@@ -69,9 +67,7 @@ namespace JalsaNo.Views.UserProfile
                     else
                     {
                         UserDialogs.Instance.ShowLoading("Updating", MaskType.Black);
-                        ResponseLoginModel response = new ResponseLoginModel();
-
-                        response = await UpadteUser();
+                        ResponseLoginModel response = await UpadteUser();
 
                         if (response != null)
                         {
@@ -113,7 +109,7 @@ namespace JalsaNo.Views.UserProfile
                     await DisplayAlert("alert..!", "Please check your internet connection", "OK");
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 throw;
             }
