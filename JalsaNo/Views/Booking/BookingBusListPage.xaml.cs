@@ -29,8 +29,8 @@ namespace JalsaNo.Views.Booking
         {
             InitializeComponent();
             var dbHelper = new Database.DBHelper();
-            // Replaces the field initializer's instance; line 90 copies userid from it into each
-            // trip row.
+            // Replaces the field initializer's instance; ConvertToBusList copies userid from it
+            // into each trip row.
             userData = dbHelper.GetUserData();
             accountService = new AccountService();
             Arrivallocation = arrivallocation;

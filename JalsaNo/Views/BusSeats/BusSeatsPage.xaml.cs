@@ -33,7 +33,7 @@ namespace JalsaNo.Views.BusSeats
             // at most 5 seats can be reserved in a single attempt
             if(gridItem.seatModel.SeatStatus == SeatStatus.AVAILABLE && seatsGridAdapter.GetReservedSeats().Count >= 5)
             {
-                DisplayAlert("ALert!",$"sorry you can't reserve seats more than {5} in single attempt.", "OK");
+                DisplayAlert("ALert!","sorry you can't reserve seats more than 5 in single attempt.", "OK");
             }
             else
             {
